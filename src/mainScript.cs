@@ -1229,6 +1229,21 @@ public class mainScript : MonoBehaviour
         this.CancelInvoke("scorecardHideInvoke");
     }
 
+    public virtual void setScoreTextsOnScorecard()
+    {
+        // A counter of its own, since callers loop on this.i. A frame not yet scored holds -1.
+        int num = 0;
+        while (num < 21)
+        {
+            this.scorecardScoreTexts[num].text = this.eachShotScoreString[this.scorecardCurrentPlayer][num];
+            if (num < 10)
+            {
+                this.scorecardTotalTexts[num].text = (this.runningTotalScoreArray[this.scorecardCurrentPlayer][num] == -1) ? string.Empty : (this.runningTotalScoreArray[this.scorecardCurrentPlayer][num] + string.Empty);
+            }
+            num++;
+        }
+    }
+
     public virtual void scorecardHideInvoke()
     {
         this.hideScorecard();
@@ -2450,6 +2465,9 @@ public class mainScript : MonoBehaviour
 
     public virtual void callbackRestart()
     {
+        // Undoes the pause, then begins the same game anew with its mode, players and names.
+        this.resumeGameFunction();
+        this.startGame();
     }
 
     public virtual void callbackQuit()

@@ -1,0 +1,5 @@
+public enum GAME_MODES
+{
+    NORMAL,
+    VS_CPU
+}

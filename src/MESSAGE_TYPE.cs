@@ -1,0 +1,5 @@
+public enum MESSAGE_TYPE
+{
+    OK,
+    CANCEL_YES
+}
