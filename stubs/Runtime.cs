@@ -106,9 +106,9 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, value);
     }
 
+    /// <summary>An image; nothing is drawn here.</summary>
     public class Texture
     {
-        public string name;
     }
 
     public static class Resources
@@ -119,7 +119,7 @@ namespace UnityEngine
         {
             string folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", System.IO.Path.GetDirectoryName(path));
             bool found = Directory.Exists(folder) && Directory.GetFiles(folder, System.IO.Path.GetFileName(path) + ".*").Length > 0;
-            return found ? new Texture { name = path } : null;
+            return found ? new Texture() : null;
         }
     }
 

@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => (T)this.GetComponent(typeof(T));
 
-        public IEnumerable<MonoBehaviour> Scripts() => this.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c);
+        internal IEnumerable<MonoBehaviour> Scripts() => this.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c);
 
         /// <summary>Calls the named method on each script of this object, as the engine delivers its
         /// messages (OnTriggerEnter and the like); an inactive object gets none.</summary>
@@ -139,7 +139,7 @@ namespace UnityEngine
     /// a simulated clock.</summary>
     public static class Engine
     {
-        public class Pending
+        internal class Pending
         {
             public MonoBehaviour script;
             public string method;
