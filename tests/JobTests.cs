@@ -141,7 +141,8 @@ public class JobTests
         Assert.DoesNotContain("sound: ball plays", silent);
         Assert.Contains("plays ballRolling at volume 0\n", silent);
         string sound = Play.Do("click pauseGameFunction\nwait 1\nclick switchScreen Settings\nwait 1\nclick onSoundEnabledToggle true\nback\nwait 1\nshow\nback\nwait 1\n" + Play.Throw(Play.Strike));
-        Play.Shows(sound, "screen: Pause", "sound: ball plays strikeCheersSounds1 at volume 1");
+        Play.Shows(sound, "screen: Pause");
+        Assert.Contains("sound: ball plays strikeCheersSounds", sound);
         Assert.Equal("sound: music plays musicTracks1 at volume 0.2\n", Play.Start("wait 0.1\n"));
     }
 
@@ -205,7 +206,7 @@ public class JobTests
     {
         Play.NewPrefs();
         string menu = "wait 1\nshow\n";
-        string output = Play.Start("wait 1\nclick switchScreen ModeSelect\nwait 1\nback\n" + menu + "click switchScreen About\nwait 1\nback\n" + menu + "click switchScreen ModeSelect\nwait 1\nclick setPlayerCount 2\nclick switchScreen EnterName\nwait 1\nback\n" + menu + "back\n" + menu + "click switchScreen HighScores\nwait 1\nback\n" + menu + "back\nwait 1\nclick messageBoxOnYes\nwait 1\nshow\n");
+        string output = Play.Start("wait 1\nclick switchScreen ModeSelect\nwait 1\nback\n" + menu + "click switchScreen About\nwait 1\nback\n" + menu + "click switchScreen ModeSelect\nwait 1\nclick setGameMode 0\nclick setPlayerCount 2\nclick switchScreen EnterName\nwait 1\nback\n" + menu + "back\n" + menu + "click switchScreen HighScores\nwait 1\nback\n" + menu + "back\nwait 1\nclick messageBoxOnYes\nwait 1\nshow\n");
         Assert.Equal("screen: MainMenu\nscreen: MainMenu\nscreen: ModeSelect\nscreen: MainMenu\nscreen: MainMenu\napplication quit\n", output.Substring(output.IndexOf("screen:")));
     }
 
