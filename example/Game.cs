@@ -116,7 +116,7 @@ public static class Game
         }
     }
 
-    public static void Execute(string line)
+    private static void Execute(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float[] numbers = Array.ConvertAll(words, w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : 0f);
