@@ -1049,8 +1049,11 @@ public class mainScript : MonoBehaviour
                 this.i++;
             }
         }
-        // A resetBall still pending from the last game would otherwise score into this one.
+        // A resetBall, scorecard close or CPU turn still pending from the last game would otherwise
+        // play into this one.
         this.CancelInvoke("resetBall");
+        this.CancelInvoke("scorecardHideInvoke");
+        this.StopCoroutine("aiStart");
         if (this.bGameComplete)
         {
             this.musicAudioSource.Stop();
@@ -1269,7 +1272,7 @@ public class mainScript : MonoBehaviour
             {
                 if (this.currentTurn == 1)
                 {
-                    this.StartCoroutine_Auto(this.aiStart());
+                    this.StartCoroutine("aiStart");
                 }
                 else
                 {
@@ -1279,7 +1282,7 @@ public class mainScript : MonoBehaviour
         }
         else if (this.aiPlaying)
         {
-            this.StartCoroutine_Auto(this.aiStart());
+            this.StartCoroutine("aiStart");
         }
         if (mainScript.playerCount != 1)
         {
@@ -1954,6 +1957,7 @@ public class mainScript : MonoBehaviour
         this.strikeSoundPlayed = false;
         this.hitStarted = false;
         this.ballReachedEnd = false;
+        this.enteredGutterballTrigger = false;
         yield return new WaitForSeconds(1f);
         // First shot: a random x from -1 to 1. Second shot: the x of the first standing pin, in
         // index order.
@@ -2484,8 +2488,11 @@ public class mainScript : MonoBehaviour
         this.thisRigidbody.velocity = Vector3.zero;
         this.thisTransform.position = this.ballStartPos;
         this.hideCurrentTurnDisplay();
-        // A pending end-of-roll reset would otherwise score after leaving the game.
+        // A pending end-of-roll reset, scorecard close or CPU turn would otherwise play after
+        // leaving the game.
         this.CancelInvoke("resetBall");
+        this.CancelInvoke("scorecardHideInvoke");
+        this.StopCoroutine("aiStart");
         this.menuBgObj.SetActive(true);
         this.menuParticleObj.SetActive(true);
         this.levelParentObj.SetActive(false);

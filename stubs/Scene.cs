@@ -123,6 +123,17 @@ namespace UnityEngine
         {
             Engine.Resume(routine);
         }
+
+        /// <summary>Starts the named method as a coroutine, which StopCoroutine can then stop by that name.</summary>
+        public void StartCoroutine(string methodName)
+        {
+            Engine.Resume((IEnumerator)this.GetType().GetMethod(methodName).Invoke(this, null), this, methodName);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.coroutines.RemoveAll(p => p.script == this && p.method == methodName);
+        }
     }
 
     public sealed class WaitForSeconds
@@ -150,7 +161,7 @@ namespace UnityEngine
 
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<Pending> invokes = new List<Pending>();
-        private static readonly List<Pending> coroutines = new List<Pending>();
+        internal static readonly List<Pending> coroutines = new List<Pending>();
         internal static bool loaded;
         internal static int frameCount;
 
@@ -213,21 +224,23 @@ namespace UnityEngine
             }
             foreach (Pending p in coroutines.FindAll(Due))
             {
-                coroutines.Remove(p);
-                Resume(p.routine);
+                if (coroutines.Remove(p))
+                {
+                    Resume(p.routine, p.script, p.method);
+                }
             }
         }
 
         private static bool Due(Pending p) => p.frame < frameCount && p.due <= Time.timeSinceLevelLoad;
 
-        internal static void Resume(IEnumerator routine)
+        internal static void Resume(IEnumerator routine, MonoBehaviour script = null, string method = null)
         {
             try
             {
                 if (routine.MoveNext())
                 {
                     float wait = (routine.Current is WaitForSeconds w) ? w.seconds : 0f;
-                    coroutines.Add(new Pending { routine = routine, due = Time.timeSinceLevelLoad + wait, frame = frameCount });
+                    coroutines.Add(new Pending { script = script, method = method, routine = routine, due = Time.timeSinceLevelLoad + wait, frame = frameCount });
                 }
             }
             catch (Exception e)

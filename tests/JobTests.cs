@@ -60,6 +60,9 @@ public class JobTests
         Assert.Contains("plays ballRolling", Play.Do("wait 2.5\n"));
         string game = Play.Do("roll\nwait 4\nwait 2.5\nroll\nwait 4\n" + Play.Times(8, Play.Throw(Play.Strike) + "wait 3\n" + cpu) + Play.Times(3, Play.Throw(Play.Strike)) + "wait 3\n" + cpu + "wait 1\nshow\n");
         Play.Shows(game, "GameOver/Texts: THE WINNER IS\\n<size='100'>Anna</size>\\n\\n\\nWITH THE SCORE OF\\n<size='100'>300</size>");
+        // The CPU's roll after the person's gutterball is no gutterball.
+        Play.Do("click startGame\nwait 1\n" + Play.Throw("0 1 2") + "swipe 360 100 360 700 0.3\ngutter\nroll\nwait 4\n");
+        Assert.DoesNotContain("utterball", Play.Do("wait 5.5\nroll 3\nwait 4\nshow\n"));
     }
 
     [Fact]
@@ -189,6 +192,9 @@ public class JobTests
         Play.Shows(restarted, "screen: InGame", "NameBtn0/Text: Anna");
         Assert.DoesNotContain("Scorecard/Score", restarted);
         Play.Shows(Play.Do("tap 360 300\nwait 1.5\n" + Play.Throw("0 1 2 3 4") + "show\n"), "Scorecard/Score0: 5");
+        // A restart during the CPU's turn: the CPU does not throw in the new game.
+        Play.Do("click setGameMode 1\nclick setPlayerCount 2\nclick switchScreen EnterName\nwait 1\nclick startGame\nwait 1\n" + Play.Throw() + Play.Throw() + "wait 3.5\nclick pauseGameFunction\nwait 1\nclick askRestartGame\nwait 1\nclick messageBoxOnYes\n");
+        Assert.DoesNotContain("ballRolling", Play.Do("wait 5\n"));
     }
 
     [Fact]
@@ -199,6 +205,13 @@ public class JobTests
         Play.Shows(cancelled, "MessageBox/Text: ARE YOU SURE YOU WANT TO QUIT THE GAME?", "screen: Pause");
         string quit = Play.Do("click askQuitGame\nwait 1\nclick messageBoxOnYes\nwait 1.5\nshow\n");
         Assert.Equal("screen: MainMenu\n", quit);
+        // Quit during the CPU's turn, or before the person's scorecard closes: the CPU throws no more.
+        string cpuGame = "click setGameMode 1\nclick setPlayerCount 2\nclick switchScreen EnterName\nwait 1\nclick startGame\nwait 1\n" + Play.Throw("0 1 2") + Play.Throw("3");
+        string quitGame = "click pauseGameFunction\nwait 1\nclick askQuitGame\nwait 1\nclick messageBoxOnYes\nwait 8\n";
+        Play.Do(cpuGame + "wait 3.5\n");
+        Assert.DoesNotContain("ballRolling", Play.Do(quitGame));
+        Play.Do(cpuGame);
+        Assert.DoesNotContain("ballRolling", Play.Do(quitGame));
     }
 
     [Fact]
