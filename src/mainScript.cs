@@ -1,13 +1,8 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class mainScript : MonoBehaviour
@@ -197,7 +192,7 @@ public class mainScript : MonoBehaviour
     public static float musicVol;
     private float musicVolMultiplierMenu = 1f;
     private float musicVolMultiplierInGame = 0.75f;
-    private System.Collections.Hashtable screensNameArray;
+    private Hashtable screensNameArray;
     private GameObject[] screensObjArray;
     private string[] screensNameStringsArray;
     private string curScreen;
@@ -2171,7 +2166,7 @@ public class mainScript : MonoBehaviour
     public virtual void setupMenuSystem()
     {
         // Maps each screen name to its index in screensObjArray.
-        this.screensNameArray = new System.Collections.Hashtable();
+        this.screensNameArray = new Hashtable();
         this.screensObjArray = new GameObject[this.screensNameStringsArray.Length];
         this.i = 0;
         while (this.i < this.screensObjArray.Length)
@@ -2226,11 +2221,11 @@ public class mainScript : MonoBehaviour
             }
             if (this.screenToGoAfterMenuAnim != "null")
             {
-                this.screensObjArray[RuntimeServices.UnboxInt32(this.screensNameArray[this.curScreen])].SetActive(false);
+                this.screensObjArray[(int)this.screensNameArray[this.curScreen]].SetActive(false);
                 // The new screen is activated and target 0 starts its in-animation.
                 this.btnAnimTarget = 0f;
                 this.curScreen = this.screenToGoAfterMenuAnim;
-                this.screensObjArray[RuntimeServices.UnboxInt32(this.screensNameArray[this.curScreen])].SetActive(true);
+                this.screensObjArray[(int)this.screensNameArray[this.curScreen]].SetActive(true);
             }
             this.whatToDoAfterMenuAnim = string.Empty;
             this.screenToGoAfterMenuAnim = "null";

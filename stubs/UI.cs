@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine's scripting API, not the engine: the UI components whose values the
-// game reads and sets, the namespaces that mainScript.cs imports, and the Boo runtime's unboxing.
+// game reads and sets, and the event system.
 using UnityEngine;
 
 namespace UnityEngine.UI
@@ -27,29 +27,5 @@ namespace UnityEngine.EventSystems
         public static EventSystem current = new EventSystem();
         /// <summary>No field ever has the focus here.</summary>
         public GameObject currentSelectedGameObject;
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    /// <summary>Imported by mainScript.cs and not used: it holds nothing.</summary>
-    public static class SceneManager
-    {
-    }
-}
-
-namespace UnityScript.Lang
-{
-    /// <summary>Imported by mainScript.cs and not used: it holds nothing.</summary>
-    public static class Extensions
-    {
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static int UnboxInt32(object o) => (int)o;
     }
 }
