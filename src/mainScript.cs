@@ -218,14 +218,12 @@ public class mainScript : MonoBehaviour
 
     public mainScript()
     {
-        float num = 2.5f;
         this.scorecardScoreTexts = new Text[21];
         this.scorecardTotalTexts = new Text[10];
         this.scorecardNamesBtnsRectTransform = new RectTransform[4];
         this.scorecardNamesTexts = new Text[4];
         this.enterNamePlayerTexts = new InputField[4];
-        // The int cast truncates 2.5 to 2.
-        this.camTargetPosLimitX = (int)num;
+        this.camTargetPosLimitX = 2;
         this.camTargetPosLimitZ = 85;
         // Height of the touch strip at the bottom of the screen, for example 400 pixels when the
         // screen is 1280 pixels high.
@@ -421,10 +419,8 @@ public class mainScript : MonoBehaviour
         // so the display starts away.
         this.curTurnDisplayRectTransform = (RectTransform)GameObject.Find("Canvas/InGame/CurTurnDisplay").GetComponent(typeof(RectTransform));
         this.curTurnDisplayTargetPosX = this.curTurnDisplayRectTransform.anchoredPosition.x;
-        float num = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
         Vector2 anchoredPosition = this.curTurnDisplayRectTransform.anchoredPosition;
-        float x;
-        anchoredPosition.x = (x = num);
+        anchoredPosition.x = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
         this.curTurnDisplayRectTransform.anchoredPosition = anchoredPosition;
         this.curTurnDisplayText = (Text)GameObject.Find("Canvas/InGame/CurTurnDisplay/Name").GetComponent(typeof(Text));
     }
@@ -469,10 +465,8 @@ public class mainScript : MonoBehaviour
         this.scorecardParentRectTransform = (RectTransform)GameObject.Find("Canvas/InGame/ScorecardParent").GetComponent(typeof(RectTransform));
         this.scorecardTargetPosY = this.scorecardParentRectTransform.anchoredPosition.y;
         // Uses the same mapping as the turn display: value 1 puts the card at y 0.
-        float num = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
         Vector2 anchoredPosition = this.scorecardParentRectTransform.anchoredPosition;
-        float y;
-        anchoredPosition.y = (y = num);
+        anchoredPosition.y = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
         this.scorecardParentRectTransform.anchoredPosition = anchoredPosition;
         this.scorecardArrowTransform = GameObject.Find("Canvas/InGame/ScorecardParent/Arrow").transform;
         this.i = 0;
@@ -717,8 +711,6 @@ public class mainScript : MonoBehaviour
         {
             this.backButtonFunctions();
         }
-        float num;
-        float num2;
         if (this.ballSelectionActive)
         {
             if (Input.GetMouseButtonDown(0))
@@ -763,11 +755,9 @@ public class mainScript : MonoBehaviour
                     }
                 }
             }
-            num = Mathf.SmoothDampAngle(this.ballSelectionObj.transform.localRotation.eulerAngles.z, this.ballSelRotationTarget, ref this.ballSelRotationVel, 0.3f);
             Quaternion localRotation = this.ballSelectionObj.transform.localRotation;
             Vector3 eulerAngles = localRotation.eulerAngles;
-            float z;
-            eulerAngles.z = (z = num);
+            eulerAngles.z = Mathf.SmoothDampAngle(this.ballSelectionObj.transform.localRotation.eulerAngles.z, this.ballSelRotationTarget, ref this.ballSelRotationVel, 0.3f);
             localRotation.eulerAngles = eulerAngles;
             this.ballSelectionObj.transform.localRotation = localRotation;
             if (!this.ballSelectedObj.activeSelf)
@@ -792,15 +782,11 @@ public class mainScript : MonoBehaviour
         if (this.scorecardActive)
         {
             this.scorecardAnimValue = Mathf.SmoothDamp(this.scorecardAnimValue, this.scorecardAnimTarget, ref this.scorecardAnimVel, 0.2f);
-            num2 = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
             Vector2 anchoredPosition = this.scorecardParentRectTransform.anchoredPosition;
-            float y;
-            anchoredPosition.y = (y = num2);
+            anchoredPosition.y = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
             this.scorecardParentRectTransform.anchoredPosition = anchoredPosition;
-            num2 = (1f - this.scorecardAnimValue) * -180f;
             Vector3 eulerAngles2 = this.scorecardArrowTransform.eulerAngles;
-            float z2;
-            eulerAngles2.z = (z2 = num2);
+            eulerAngles2.z = (1f - this.scorecardAnimValue) * -180f;
             this.scorecardArrowTransform.eulerAngles = eulerAngles2;
             // Counts the card as gone just short of 1, so it is switched off without waiting for
             // the damping to finish.
@@ -820,10 +806,8 @@ public class mainScript : MonoBehaviour
         if (mainScript.playerCount != 1)
         {
             this.curTurnAnimValue = Mathf.SmoothDamp(this.curTurnAnimValue, this.curTurnAnimTarget, ref this.curTurnAnimVel, 0.15f);
-            num2 = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
             Vector2 anchoredPosition2 = this.curTurnDisplayRectTransform.anchoredPosition;
-            float x2;
-            anchoredPosition2.x = (x2 = num2);
+            anchoredPosition2.x = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
             this.curTurnDisplayRectTransform.anchoredPosition = anchoredPosition2;
         }
         if (this.curScreen == "Help")
@@ -872,9 +856,8 @@ public class mainScript : MonoBehaviour
                         // Dragging inside the strip slides the ball sideways before the throw.
                         // Example: at dpiMul 1, 100 pixels in one frame of 1/60 s moves it 100 ×
                         // 1.3 / 60 ≈ 2.2 units.
-                        num = this.thisTransform.position.x + (this.curX - this.prevX) * 1.3f / this.dpiMul * Time.deltaTime;
                         Vector3 position = this.thisTransform.position;
-                        position.x = num;
+                        position.x += (this.curX - this.prevX) * 1.3f / this.dpiMul * Time.deltaTime;
                         this.thisTransform.position = position;
                         // The mesh is rolled only inside the limits, so it does not spin while the
                         // clamp below holds the ball at the edge.
@@ -888,16 +871,14 @@ public class mainScript : MonoBehaviour
                     {
                         if (this.thisTransform.position.x > this.ballOffsetLimit)
                         {
-                            num = this.ballOffsetLimit;
                             Vector3 position = this.thisTransform.position;
-                            position.x = num;
+                            position.x = this.ballOffsetLimit;
                             this.thisTransform.position = position;
                         }
                         else if (this.thisTransform.position.x < -this.ballOffsetLimit)
                         {
-                            num = -this.ballOffsetLimit;
                             Vector3 position = this.thisTransform.position;
-                            position.x = num;
+                            position.x = -this.ballOffsetLimit;
                             this.thisTransform.position = position;
                         }
                     }
@@ -924,9 +905,8 @@ public class mainScript : MonoBehaviour
                     {
                         // Once the ball is rolling, a drag steers it by adding to the sideways
                         // speed, scaled by screen density.
-                        num = this.thisRigidbody.velocity.x + (this.curX - this.prevX) * 0.03f / this.dpiMul;
                         Vector3 velocity = this.thisRigidbody.velocity;
-                        velocity.x = num;
+                        velocity.x += (this.curX - this.prevX) * 0.03f / this.dpiMul;
                         this.thisRigidbody.velocity = velocity;
                         this.prevX = this.curX;
                     }
@@ -945,7 +925,7 @@ public class mainScript : MonoBehaviour
         }
         if (!this.ballReachedEnd)
         {
-            // camTargetPosLimitX is 2 after truncation, so the camera stays within x ±2. It
+            // camTargetPosLimitX is 2, so the camera stays within x ±2. It
             // recentres once the ball has reached the end.
             if (this.thisTransform.position.x <= (float)(-(float)this.camTargetPosLimitX) || this.thisTransform.position.x >= (float)this.camTargetPosLimitX)
             {
@@ -967,15 +947,11 @@ public class mainScript : MonoBehaviour
         {
             this.camTargetPosX = 0f;
         }
-        num = Mathf.SmoothDamp(this.cameraObj.transform.position.z, this.camTargetPosZ, ref this.camVelocityZ, 0.5f);
         Vector3 position2 = this.cameraObj.transform.position;
-        float z3;
-        position2.z = (z3 = num);
+        position2.z = Mathf.SmoothDamp(this.cameraObj.transform.position.z, this.camTargetPosZ, ref this.camVelocityZ, 0.5f);
         this.cameraObj.transform.position = position2;
-        num = Mathf.SmoothDamp(this.cameraObj.transform.position.x, this.camTargetPosX, ref this.camVelocityX, 0.3f);
         position2 = this.cameraObj.transform.position;
-        float x3;
-        position2.x = (x3 = num);
+        position2.x = Mathf.SmoothDamp(this.cameraObj.transform.position.x, this.camTargetPosX, ref this.camVelocityX, 0.3f);
         this.cameraObj.transform.position = position2;
         if (Physics.Raycast(this.thisRigidbody.position, -this.thisTransform.up, out this.rayHit, 100f, this.layerMaskGround))
         {
@@ -1028,13 +1004,11 @@ public class mainScript : MonoBehaviour
                     this.scorecardNamesBtnsRectTransform[this.i].gameObject.SetActive(true);
                     // The name buttons share 600 units. Example: with 3 players each is 200 wide,
                     // placed at x 0, 200 and 400.
-                    int num3 = 600 / mainScript.playerCount;
                     Vector2 sizeDelta = this.scorecardNamesBtnsRectTransform[this.i].sizeDelta;
-                    sizeDelta.x = (float)num3;
+                    sizeDelta.x = 600 / mainScript.playerCount;
                     this.scorecardNamesBtnsRectTransform[this.i].sizeDelta = sizeDelta;
-                    num3 = this.i * (600 / mainScript.playerCount);
                     Vector2 btnAnchoredPosition = this.scorecardNamesBtnsRectTransform[this.i].anchoredPosition;
-                    btnAnchoredPosition.x = (float)num3;
+                    btnAnchoredPosition.x = this.i * (600 / mainScript.playerCount);
                     this.scorecardNamesBtnsRectTransform[this.i].anchoredPosition = btnAnchoredPosition;
                 }
                 else
@@ -1079,28 +1053,20 @@ public class mainScript : MonoBehaviour
         this.scorecardAnimValue = 1f;
         this.scorecardAnimTarget = this.scorecardAnimValue;
         this.scorecardObj.SetActive(false);
-        float num = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
         Vector2 anchoredPosition = this.scorecardParentRectTransform.anchoredPosition;
-        float y;
-        anchoredPosition.y = (y = num);
+        anchoredPosition.y = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
         this.scorecardParentRectTransform.anchoredPosition = anchoredPosition;
-        num = (1f - this.scorecardAnimValue) * -180f;
         Vector3 eulerAngles = this.scorecardArrowTransform.eulerAngles;
-        float z;
-        eulerAngles.z = (z = num);
+        eulerAngles.z = (1f - this.scorecardAnimValue) * -180f;
         this.scorecardArrowTransform.eulerAngles = eulerAngles;
         this.thisRigidbody.velocity = Vector3.zero;
         this.thisTransform.position = this.ballStartPos;
         // The camera starts at z 45, which is 40 short of the follow limit.
-        int num2 = this.camTargetPosLimitZ - 40;
         Vector3 position = this.cameraObj.transform.position;
-        float z2;
-        position.z = (z2 = (float)num2);
+        position.z = this.camTargetPosLimitZ - 40;
         this.cameraObj.transform.position = position;
-        num = 0f;
         position = this.cameraObj.transform.position;
-        float x;
-        position.x = (x = num);
+        position.x = 0f;
         this.cameraObj.transform.position = position;
         this.innerMeshTransform.localEulerAngles = new Vector3(0f, 296f, 0f);
         this.ballGutterShadowObj.SetActive(false);
@@ -1544,12 +1510,6 @@ public class mainScript : MonoBehaviour
     /// </summary>
     public virtual void saveHighScore(string name, int score)
     {
-        int num = default(int);
-        string text = null;
-        int num2 = default(int);
-        string text2 = null;
-        num = score;
-        text = name;
         this.i = 0;
         while (this.i < 5)
         {
@@ -1558,22 +1518,22 @@ public class mainScript : MonoBehaviour
                 // With <=, a new score goes above an equal older one. Example: the table holds 200
                 // and 150, and 170 is added. 170 takes the second slot, and 150 moves to the
                 // third.
-                if (PlayerPrefs.GetInt("highscoresVal" + this.i) <= num)
+                if (PlayerPrefs.GetInt("highscoresVal" + this.i) <= score)
                 {
-                    num2 = PlayerPrefs.GetInt("highscoresVal" + this.i);
-                    text2 = PlayerPrefs.GetString("highscoresName" + this.i);
-                    PlayerPrefs.SetInt("highscoresVal" + this.i, num);
-                    PlayerPrefs.SetString("highscoresName" + this.i, text);
-                    num = num2;
-                    text = text2;
+                    int slotScore = PlayerPrefs.GetInt("highscoresVal" + this.i);
+                    string slotName = PlayerPrefs.GetString("highscoresName" + this.i);
+                    PlayerPrefs.SetInt("highscoresVal" + this.i, score);
+                    PlayerPrefs.SetString("highscoresName" + this.i, name);
+                    score = slotScore;
+                    name = slotName;
                 }
             }
-            else if (num > 0)
+            else if (score > 0)
             {
-                PlayerPrefs.SetInt("highscoresVal" + this.i, num);
-                PlayerPrefs.SetString("highscoresName" + this.i, text);
-                num = 0;
-                text = string.Empty;
+                PlayerPrefs.SetInt("highscoresVal" + this.i, score);
+                PlayerPrefs.SetString("highscoresName" + this.i, name);
+                score = 0;
+                name = string.Empty;
             }
             this.i++;
         }
@@ -1589,7 +1549,7 @@ public class mainScript : MonoBehaviour
 
     public virtual void setHighScoresText()
     {
-        string text = string.Concat(new object[]
+        this.highScoreText.text = string.Concat(new object[]
         {
             this.highscoresNamesArray[0], 
             " :  ", 
@@ -1611,7 +1571,6 @@ public class mainScript : MonoBehaviour
             " :  ", 
             (this.highscoresArray[4] > 0) ? (object)this.highscoresArray[4] : "--"
         });
-        this.highScoreText.text = text;
     }
 
     public virtual void switchTurn()
@@ -1762,16 +1721,14 @@ public class mainScript : MonoBehaviour
         this.switchBallSelectSet(this.ballSelectionGroup[this.currentTurn]);
         // Range(1, 3) gives 1 or 2, so the carousel starts half a turn off in a random direction,
         // plus one full extra turn.
-        float num = this.ballSelRotationTarget + 180 * (3 - UnityEngine.Random.Range(1, 3) * 2);
-        if (num < -360f)
+        float startAngle = this.ballSelRotationTarget + 180 * (3 - UnityEngine.Random.Range(1, 3) * 2);
+        if (startAngle < -360f)
         {
-            num += 360f;
+            startAngle += 360f;
         }
-        float num2 = num + 360f;
         Quaternion localRotation = this.ballSelectionObj.transform.localRotation;
         Vector3 eulerAngles = localRotation.eulerAngles;
-        float z;
-        eulerAngles.z = (z = num2);
+        eulerAngles.z = startAngle + 360f;
         localRotation.eulerAngles = eulerAngles;
         this.ballSelectionObj.transform.localRotation = localRotation;
         Invoke("onBallSelectionActive", 0.5f);
