@@ -65,9 +65,9 @@ public static class Game
             Make(trigger, typeof(Collider));
         }
         Make("ball/ballMesh", typeof(Renderer));
-        game = (mainScript)Make("ball", typeof(Rigidbody), typeof(AudioSource), typeof(mainScript)).GetComponent(typeof(mainScript));
+        game = Make("ball", typeof(Rigidbody), typeof(AudioSource), typeof(mainScript)).GetComponent<mainScript>();
         Clips(game);
-        Clips(Make("music", typeof(AudioSource), typeof(musicPlayer)).GetComponent(typeof(musicPlayer)));
+        Clips(Make("music", typeof(AudioSource), typeof(musicPlayer)).GetComponent<musicPlayer>());
         Engine.Load();
     }
 

@@ -227,7 +227,7 @@ public class mainScript : MonoBehaviour
         this.camTargetPosLimitZ = 85;
         // Height of the touch strip at the bottom of the screen, for example 400 pixels when the
         // screen is 1280 pixels high.
-        this.TAP_RECT_HEIGHT = (int)((float)Screen.height / 3.2f);
+        this.TAP_RECT_HEIGHT = (int)(Screen.height / 3.2f);
         this.minForce = 30;
         this.maxForce = 70;
         this.forceCancel = 20;
@@ -366,7 +366,7 @@ public class mainScript : MonoBehaviour
         this.curTurnAnimTarget = this.curTurnAnimValue;
         // Side of the bottom-left square reserved for the pause button, for example 150 pixels on
         // a 960-pixel-wide screen.
-        this.pauseBtnSize = (int)((float)Screen.width / 6.4f);
+        this.pauseBtnSize = (int)(Screen.width / 6.4f);
         this.showHelpScreen = true;
         this.ballSelectionGroup = new int[4];
         this.curSelectedBall = new int[4];
@@ -417,12 +417,12 @@ public class mainScript : MonoBehaviour
     {
         // Anim value 1 puts the name display at x 0 and value 0 at its authored x. It starts at 1,
         // so the display starts away.
-        this.curTurnDisplayRectTransform = (RectTransform)GameObject.Find("Canvas/InGame/CurTurnDisplay").GetComponent(typeof(RectTransform));
+        this.curTurnDisplayRectTransform = GameObject.Find("Canvas/InGame/CurTurnDisplay").GetComponent<RectTransform>();
         this.curTurnDisplayTargetPosX = this.curTurnDisplayRectTransform.anchoredPosition.x;
         Vector2 anchoredPosition = this.curTurnDisplayRectTransform.anchoredPosition;
         anchoredPosition.x = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
         this.curTurnDisplayRectTransform.anchoredPosition = anchoredPosition;
-        this.curTurnDisplayText = (Text)GameObject.Find("Canvas/InGame/CurTurnDisplay/Name").GetComponent(typeof(Text));
+        this.curTurnDisplayText = GameObject.Find("Canvas/InGame/CurTurnDisplay/Name").GetComponent<Text>();
     }
 
     public virtual void Start()
@@ -462,7 +462,7 @@ public class mainScript : MonoBehaviour
         this.menuParticleObj = GameObject.Find("cameraUI/menuParticle");
         this.scorecardObj = GameObject.Find("Canvas/InGame/ScorecardParent/Scorecard");
         this.scorecardObj.SetActive(false);
-        this.scorecardParentRectTransform = (RectTransform)GameObject.Find("Canvas/InGame/ScorecardParent").GetComponent(typeof(RectTransform));
+        this.scorecardParentRectTransform = GameObject.Find("Canvas/InGame/ScorecardParent").GetComponent<RectTransform>();
         this.scorecardTargetPosY = this.scorecardParentRectTransform.anchoredPosition.y;
         // Uses the same mapping as the turn display: value 1 puts the card at y 0.
         Vector2 anchoredPosition = this.scorecardParentRectTransform.anchoredPosition;
@@ -472,38 +472,38 @@ public class mainScript : MonoBehaviour
         this.i = 0;
         while (this.i < 21)
         {
-            this.scorecardScoreTexts[this.i] = (Text)GameObject.Find("Canvas/InGame/ScorecardParent/Scorecard/Score" + this.i).GetComponent(typeof(Text));
+            this.scorecardScoreTexts[this.i] = GameObject.Find("Canvas/InGame/ScorecardParent/Scorecard/Score" + this.i).GetComponent<Text>();
             if (this.i < 10)
             {
-                this.scorecardTotalTexts[this.i] = (Text)GameObject.Find("Canvas/InGame/ScorecardParent/Scorecard/Total" + this.i).GetComponent(typeof(Text));
+                this.scorecardTotalTexts[this.i] = GameObject.Find("Canvas/InGame/ScorecardParent/Scorecard/Total" + this.i).GetComponent<Text>();
             }
             if (this.i < 4)
             {
-                this.scorecardNamesBtnsRectTransform[this.i] = (RectTransform)GameObject.Find("Canvas/InGame/ScorecardParent/NamesGroup/NameBtn" + this.i).GetComponent(typeof(RectTransform));
-                this.scorecardNamesTexts[this.i] = (Text)GameObject.Find("Canvas/InGame/ScorecardParent/NamesGroup/NameBtn" + this.i + "/Text").GetComponent(typeof(Text));
+                this.scorecardNamesBtnsRectTransform[this.i] = GameObject.Find("Canvas/InGame/ScorecardParent/NamesGroup/NameBtn" + this.i).GetComponent<RectTransform>();
+                this.scorecardNamesTexts[this.i] = GameObject.Find("Canvas/InGame/ScorecardParent/NamesGroup/NameBtn" + this.i + "/Text").GetComponent<Text>();
             }
             this.i++;
         }
         this.bottomBlinkingTextObj = GameObject.Find("Canvas/InGame/BottomBlinkingText");
-        this.bottomBlinkingTextText = (Text)this.bottomBlinkingTextObj.GetComponent(typeof(Text));
+        this.bottomBlinkingTextText = this.bottomBlinkingTextObj.GetComponent<Text>();
         this.termDisplayObj = GameObject.Find("Canvas/InGame/TermDisplay");
         this.termDisplayObj.SetActive(false);
-        this.enterNamePlayerTexts[0] = (InputField)GameObject.Find("Canvas/EnterName/NamePlayer1").GetComponent(typeof(InputField));
-        this.enterNamePlayerTexts[1] = (InputField)GameObject.Find("Canvas/EnterName/NamePlayer2").GetComponent(typeof(InputField));
-        this.enterNamePlayerTexts[2] = (InputField)GameObject.Find("Canvas/EnterName/NamePlayer3").GetComponent(typeof(InputField));
-        this.enterNamePlayerTexts[3] = (InputField)GameObject.Find("Canvas/EnterName/NamePlayer4").GetComponent(typeof(InputField));
+        this.enterNamePlayerTexts[0] = GameObject.Find("Canvas/EnterName/NamePlayer1").GetComponent<InputField>();
+        this.enterNamePlayerTexts[1] = GameObject.Find("Canvas/EnterName/NamePlayer2").GetComponent<InputField>();
+        this.enterNamePlayerTexts[2] = GameObject.Find("Canvas/EnterName/NamePlayer3").GetComponent<InputField>();
+        this.enterNamePlayerTexts[3] = GameObject.Find("Canvas/EnterName/NamePlayer4").GetComponent<InputField>();
         this.enterNamePlayerTexts[0].text = mainScript.playerNames[0];
         this.enterNamePlayerTexts[1].text = mainScript.playerNames[1];
         this.enterNamePlayerTexts[2].text = mainScript.playerNames[2];
         this.enterNamePlayerTexts[3].text = mainScript.playerNames[3];
         this.ballSelectLeftArrow = GameObject.Find("Canvas/BallSelect/ArrowsParent/LeftArrow");
         this.ballSelectRightArrow = GameObject.Find("Canvas/BallSelect/ArrowsParent/RightArrow");
-        this.ballSelectOkBtnText = (Text)GameObject.Find("Canvas/BallSelect/OkBtn/Text").GetComponent(typeof(Text));
-        this.ballSelectSetTitleText = (Text)GameObject.Find("Canvas/BallSelect/SetTitle").GetComponent(typeof(Text));
+        this.ballSelectOkBtnText = GameObject.Find("Canvas/BallSelect/OkBtn/Text").GetComponent<Text>();
+        this.ballSelectSetTitleText = GameObject.Find("Canvas/BallSelect/SetTitle").GetComponent<Text>();
         this.ballsLockedObj = GameObject.Find("ballSelectionParent/ballsLocked");
-        this.gameOverText = (Text)GameObject.Find("Canvas/GameOver/Texts").GetComponent(typeof(Text));
+        this.gameOverText = GameObject.Find("Canvas/GameOver/Texts").GetComponent<Text>();
         this.gameOverButtonsParent = GameObject.Find("Canvas/GameOver/ButtonsPlace/Buttons");
-        this.highScoreText = (Text)GameObject.Find("Canvas/HighScores/Texts").GetComponent(typeof(Text));
+        this.highScoreText = GameObject.Find("Canvas/HighScores/Texts").GetComponent<Text>();
         this.setHighScoresText();
         this.pinsArray = new GameObject[10];
         this.pinsRigidbodyArray = new Rigidbody[10];
@@ -561,7 +561,7 @@ public class mainScript : MonoBehaviour
         this.musicAudioSource = GameObject.Find("music").GetComponent<AudioSource>();
         this.thisAudioSource = base.GetComponent<AudioSource>();
         this.ballRollingAudioSource = GameObject.Find("ballRollingSoundObj").GetComponent<AudioSource>();
-        ((Slider)GameObject.Find("Canvas/Settings/MusicSlider").GetComponent(typeof(Slider))).value = mainScript.musicVol;
+        GameObject.Find("Canvas/Settings/MusicSlider").GetComponent<Slider>().value = mainScript.musicVol;
         this.setMenuMusicVol(this.musicVolMultiplierMenu);
         this.bannerAdPlaceObj.SetActive(false);
         this.restorePurchasesBtnObj.SetActive(false);
@@ -588,7 +588,7 @@ public class mainScript : MonoBehaviour
         mainScript.playerNames[1] = PlayerPrefs.GetString("playerName1", "Player 2");
         mainScript.playerNames[2] = PlayerPrefs.GetString("playerName2", "Player 3");
         mainScript.playerNames[3] = PlayerPrefs.GetString("playerName3", "Player 4");
-        mainScript.soundEnabled = (PlayerPrefs.GetInt("soundEnabled", 1) == 0) ? false : true;
+        mainScript.soundEnabled = PlayerPrefs.GetInt("soundEnabled", 1) != 0;
         mainScript.musicVol = PlayerPrefs.GetFloat("musicVol", 0.55f);
         mainScript.totalSparesVal = PlayerPrefs.GetInt("totalSparesVal", 0);
         mainScript.totalStrikesVal = PlayerPrefs.GetInt("totalStrikesVal", 0);
@@ -598,7 +598,7 @@ public class mainScript : MonoBehaviour
         mainScript.bestScore = PlayerPrefs.GetInt("bestScore", 0);
         // Integer division, so 450 over 3 games gives "150". While the total is 0, the text is "-
         // -".
-        mainScript.averageScore = ((float)mainScript.totalScore <= 0f) ? "- -" : string.Empty + mainScript.totalScore / mainScript.totalGamesPlayed;
+        mainScript.averageScore = (mainScript.totalScore <= 0) ? "- -" : string.Empty + mainScript.totalScore / mainScript.totalGamesPlayed;
         this.i = 0;
         while (this.i < 5)
         {
@@ -606,11 +606,11 @@ public class mainScript : MonoBehaviour
             this.highscoresNamesArray[this.i] = PlayerPrefs.GetString("highscoresName" + this.i, "Player");
             this.i++;
         }
-        this.ballSet2Unlocked = (PlayerPrefs.GetInt("ballSet2Unlocked", 0) == 0) ? false : true;
+        this.ballSet2Unlocked = PlayerPrefs.GetInt("ballSet2Unlocked", 0) != 0;
         if (!this.ballSet2Unlocked)
         {
             this.ballSet2Unlocked = true;
-            PlayerPrefs.SetInt("ballSet2Unlocked", (!this.ballSet2Unlocked) ? 0 : 1);
+            PlayerPrefs.SetInt("ballSet2Unlocked", this.ballSet2Unlocked ? 1 : 0);
         }
     }
 
@@ -798,7 +798,7 @@ public class mainScript : MonoBehaviour
             // A tap in the lower 60% of the screen closes a fully shown card. This is skipped
             // after the ball reached the end or once the game is over, since those paths close or
             // keep the card themselves.
-            if (Input.GetMouseButtonDown(0) && !this.ballReachedEnd && this.scorecardAnimValue < 0.02f && !this.bGameComplete && Input.mousePosition.y < (float)Screen.height * 0.6f)
+            if (Input.GetMouseButtonDown(0) && !this.ballReachedEnd && this.scorecardAnimValue < 0.02f && !this.bGameComplete && Input.mousePosition.y < Screen.height * 0.6f)
             {
                 this.hideScorecard();
             }
@@ -821,7 +821,7 @@ public class mainScript : MonoBehaviour
         {
             // Mouse y counts from the bottom. A drag can start only inside the bottom strip of
             // height TAP_RECT_HEIGHT, and not in the bottom-left square of side pauseBtnSize.
-            if (Input.GetMouseButtonDown(0) && (Input.mousePosition.x > (float)this.pauseBtnSize || Input.mousePosition.y > (float)this.pauseBtnSize) && Input.mousePosition.y < (float)this.TAP_RECT_HEIGHT)
+            if (Input.GetMouseButtonDown(0) && (Input.mousePosition.x > this.pauseBtnSize || Input.mousePosition.y > this.pauseBtnSize) && Input.mousePosition.y < this.TAP_RECT_HEIGHT)
             {
                 // Compares against the previous tap's start time before it is overwritten. Two
                 // taps on the ball within 0.3 seconds open ball selection.
@@ -838,7 +838,7 @@ public class mainScript : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 // Releasing above the strip throws. Releasing inside the strip only ends the drag.
-                if (this.tapStarted && Input.mousePosition.y > (float)this.TAP_RECT_HEIGHT)
+                if (this.tapStarted && Input.mousePosition.y > this.TAP_RECT_HEIGHT)
                 {
                     this.tapEndPos = Input.mousePosition;
                     this.tapEndTime = Time.timeSinceLevelLoad;
@@ -848,7 +848,7 @@ public class mainScript : MonoBehaviour
             }
             if (!this.shotStarted && this.tapStarted)
             {
-                if (Input.mousePosition.y < (float)this.TAP_RECT_HEIGHT && Input.GetMouseButton(0))
+                if (Input.mousePosition.y < this.TAP_RECT_HEIGHT && Input.GetMouseButton(0))
                 {
                     this.curX = Input.mousePosition.x;
                     if (this.curX > this.prevX || this.curX < this.prevX)
@@ -885,7 +885,7 @@ public class mainScript : MonoBehaviour
                 }
                 // The throw also fires while the finger is still down, once it has moved more than
                 // one strip height above where it started.
-                if (Input.mousePosition.y - this.tapStartPos.y > (float)this.TAP_RECT_HEIGHT)
+                if (Input.mousePosition.y - this.tapStartPos.y > this.TAP_RECT_HEIGHT)
                 {
                     this.tapEndPos = Input.mousePosition;
                     this.tapEndTime = Time.timeSinceLevelLoad;
@@ -915,27 +915,27 @@ public class mainScript : MonoBehaviour
         }
         // The camera follows 10 units behind the ball until the ball passes z 85, then it holds at
         // 75.
-        if (this.thisTransform.position.z < (float)this.camTargetPosLimitZ)
+        if (this.thisTransform.position.z < this.camTargetPosLimitZ)
         {
             this.camTargetPosZ = this.thisTransform.position.z - 10f;
         }
         else
         {
-            this.camTargetPosZ = (float)(this.camTargetPosLimitZ - 10);
+            this.camTargetPosZ = this.camTargetPosLimitZ - 10;
         }
         if (!this.ballReachedEnd)
         {
             // camTargetPosLimitX is 2, so the camera stays within x ±2. It
             // recentres once the ball has reached the end.
-            if (this.thisTransform.position.x <= (float)(-(float)this.camTargetPosLimitX) || this.thisTransform.position.x >= (float)this.camTargetPosLimitX)
+            if (this.thisTransform.position.x <= -this.camTargetPosLimitX || this.thisTransform.position.x >= this.camTargetPosLimitX)
             {
-                if (this.thisTransform.position.x >= (float)(-(float)this.camTargetPosLimitX))
+                if (this.thisTransform.position.x >= -this.camTargetPosLimitX)
                 {
-                    this.camTargetPosX = (float)this.camTargetPosLimitX;
+                    this.camTargetPosX = this.camTargetPosLimitX;
                 }
                 else
                 {
-                    this.camTargetPosX = (float)(-(float)this.camTargetPosLimitX);
+                    this.camTargetPosX = -this.camTargetPosLimitX;
                 }
             }
             else
@@ -1157,7 +1157,7 @@ public class mainScript : MonoBehaviour
 
     public virtual void saveSettings()
     {
-        PlayerPrefs.SetInt("soundEnabled", (!mainScript.soundEnabled) ? 0 : 1);
+        PlayerPrefs.SetInt("soundEnabled", mainScript.soundEnabled ? 1 : 0);
         PlayerPrefs.SetFloat("musicVol", mainScript.musicVol);
     }
 
@@ -1286,7 +1286,7 @@ public class mainScript : MonoBehaviour
         // Swipe length in pixels, with upward as positive. Swipes shorter than forceCancel pixels
         // do not throw, on any screen density.
         this.shootForce = this.tapEndPos.y - this.tapStartPos.y;
-        if (this.shootForce < (float)this.forceCancel)
+        if (this.shootForce < this.forceCancel)
         {
             return;
         }
@@ -1300,8 +1300,8 @@ public class mainScript : MonoBehaviour
         PlayerPrefs.SetInt("totalThrowsVal", mainScript.totalThrowsVal);
         // Example on a 1280-pixel-high screen: TAP_RECT_HEIGHT is 400. A 400-pixel swipe gives 1,
         // so the force before timing is 20 + 1 × 70 = 90.
-        this.shootForce /= (float)this.TAP_RECT_HEIGHT;
-        this.shootForce = (float)this.forceCancel + this.shootForce * (float)this.SHOOT_FORCE;
+        this.shootForce /= this.TAP_RECT_HEIGHT;
+        this.shootForce = this.forceCancel + this.shootForce * this.SHOOT_FORCE;
         this.tapEndDuration = this.tapEndTime - this.tapStartTime;
         if (this.tapEndDuration > 1f)
         {
@@ -1312,19 +1312,19 @@ public class mainScript : MonoBehaviour
         // 72 before the clamp to 30..70.
         this.tapEndDuration = Mathf.Abs(this.tapEndDuration - 1f) * UnityEngine.Random.Range(0.5f, 1f);
         this.shootForce *= this.tapEndDuration;
-        if (this.shootForce < (float)this.minForce)
+        if (this.shootForce < this.minForce)
         {
-            this.shootForce = (float)this.minForce;
+            this.shootForce = this.minForce;
         }
-        if (this.shootForce > (float)this.maxForce)
+        if (this.shootForce > this.maxForce)
         {
-            this.shootForce = (float)this.maxForce;
+            this.shootForce = this.maxForce;
         }
         // Sideways swipe as a fraction of screen width. A full-width swipe gives 25 units of
         // sideways speed.
         this.shootAngle = this.tapEndPos.x - this.tapStartPos.x;
-        this.shootAngle /= (float)Screen.width;
-        this.thisRigidbody.velocity = new Vector3(this.shootAngle * (float)this.MAX_SHOOT_ANGLE, 0f, this.shootForce);
+        this.shootAngle /= Screen.width;
+        this.thisRigidbody.velocity = new Vector3(this.shootAngle * this.MAX_SHOOT_ANGLE, 0f, this.shootForce);
         if (mainScript.soundEnabled)
         {
             this.ballRollingAudioSource.volume = 1f;
@@ -1936,7 +1936,7 @@ public class mainScript : MonoBehaviour
         }
         yield return new WaitForSeconds(1.2f);
         // The integer Range excludes its maximum, so the forward speed is 50 to 69.
-        this.thisRigidbody.velocity = new Vector3(UnityEngine.Random.Range(-0.6f, 0.6f), 0f, (float)UnityEngine.Random.Range(this.minForce + 20, this.maxForce));
+        this.thisRigidbody.velocity = new Vector3(UnityEngine.Random.Range(-0.6f, 0.6f), 0f, UnityEngine.Random.Range(this.minForce + 20, this.maxForce));
         this.shotStarted = true;
         this.hideBottomBlinkingText();
         if (mainScript.soundEnabled)
@@ -1980,7 +1980,7 @@ public class mainScript : MonoBehaviour
             mainScript.bestScore = this.runningTotalScoreArray[0][9];
             PlayerPrefs.SetInt("bestScore", mainScript.bestScore);
         }
-        mainScript.averageScore = ((float)mainScript.totalScore <= 0f) ? "- -" : string.Empty + mainScript.totalScore / mainScript.totalGamesPlayed;
+        mainScript.averageScore = (mainScript.totalScore <= 0) ? "- -" : string.Empty + mainScript.totalScore / mainScript.totalGamesPlayed;
         this.gameOverParticlesParent.SetActive(true);
         string text = null;
         if (mainScript.gameMode == GAME_MODES.NORMAL)

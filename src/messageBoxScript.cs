@@ -28,12 +28,12 @@ public class messageBoxScript : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.msgTextText = (Text)GameObject.Find("Canvas/MessageBox/Text").GetComponent(typeof(Text));
+        this.msgTextText = GameObject.Find("Canvas/MessageBox/Text").GetComponent<Text>();
         this.okBtnObj = GameObject.Find("Canvas/MessageBox/OkBtn");
         this.cancelBtnObj = GameObject.Find("Canvas/MessageBox/CancelBtn");
         this.yesBtnObj = GameObject.Find("Canvas/MessageBox/YesBtn");
-        this.cancelBtnText = (Text)GameObject.Find("Canvas/MessageBox/CancelBtn/Text").GetComponent(typeof(Text));
-        this.yesBtnText = (Text)GameObject.Find("Canvas/MessageBox/YesBtn/Text").GetComponent(typeof(Text));
+        this.cancelBtnText = GameObject.Find("Canvas/MessageBox/CancelBtn/Text").GetComponent<Text>();
+        this.yesBtnText = GameObject.Find("Canvas/MessageBox/YesBtn/Text").GetComponent<Text>();
     }
 
     public virtual void OnEnable()

@@ -12,7 +12,7 @@ public class musicPlayer : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.thisAudioSource = (AudioSource)this.GetComponent(typeof(AudioSource));
+        this.thisAudioSource = this.GetComponent<AudioSource>();
     }
 
     public virtual void Update()

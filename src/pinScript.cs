@@ -9,7 +9,7 @@ public class pinScript : MonoBehaviour
 
     public virtual void Start()
     {
-        this.ballScript = (mainScript)GameObject.Find("ball").GetComponent(typeof(mainScript));
+        this.ballScript = GameObject.Find("ball").GetComponent<mainScript>();
         // The pin's number comes from its name, pin0 to pin9.
         this.pinNumber = int.Parse(this.name.Substring(3));
     }

@@ -9,7 +9,7 @@ public class statsScript : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.statsText = (Text)GameObject.Find("Canvas/Stats/Texts").GetComponent(typeof(Text));
+        this.statsText = GameObject.Find("Canvas/Stats/Texts").GetComponent<Text>();
     }
 
     public virtual void OnEnable()

@@ -25,7 +25,7 @@ public class termScript : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.termText = (Text)this.GetComponent(typeof(Text));
+        this.termText = this.GetComponent<Text>();
     }
 
     public virtual void OnEnable()

@@ -49,9 +49,7 @@ namespace UnityEngine
             return component;
         }
 
-        public Component GetComponent(Type type) => this.components.Find(type.IsInstanceOfType);
-
-        public T GetComponent<T>() where T : Component => (T)this.GetComponent(typeof(T));
+        public T GetComponent<T>() where T : Component => (T)this.components.Find(c => c is T);
 
         internal IEnumerable<MonoBehaviour> Scripts() => this.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c);
 
@@ -96,8 +94,6 @@ namespace UnityEngine
         public string name => this.gameObject.name;
 
         public string tag => this.gameObject.tag;
-
-        public Component GetComponent(Type type) => this.gameObject.GetComponent(type);
 
         public T GetComponent<T>() where T : Component => this.gameObject.GetComponent<T>();
     }
