@@ -616,8 +616,7 @@ public class mainScript : MonoBehaviour
 
     public virtual void backButtonFunctions()
     {
-        string text = this.curScreen;
-        if (text == "MainMenu")
+        if (this.curScreen == "MainMenu")
         {
             this.messageBoxCancelYes("ARE YOU SURE YOU WANT TO CLOSE THE GAME?", string.Empty, "callbackCloseGame", new string[]
             {
@@ -625,16 +624,16 @@ public class mainScript : MonoBehaviour
                 "YES"
             });
         }
-        else if (text == "ModeSelect")
+        else if (this.curScreen == "ModeSelect")
         {
             this.switchScreen("MainMenu");
             this.gameNameIn();
         }
-        else if (text == "About")
+        else if (this.curScreen == "About")
         {
             this.switchScreen("MainMenu");
         }
-        else if (text == "Stats")
+        else if (this.curScreen == "Stats")
         {
             if (!this.bGameComplete)
             {
@@ -646,7 +645,7 @@ public class mainScript : MonoBehaviour
                 this.switchScreen("GameOver");
             }
         }
-        else if (text == "EnterName")
+        else if (this.curScreen == "EnterName")
         {
             // Back is ignored while one of the name fields has focus.
             if (EventSystem.current.currentSelectedGameObject == null || (EventSystem.current.currentSelectedGameObject.name != "NamePlayer1" && EventSystem.current.currentSelectedGameObject.name != "NamePlayer2" && EventSystem.current.currentSelectedGameObject.name != "NamePlayer3" && EventSystem.current.currentSelectedGameObject.name != "NamePlayer4"))
@@ -663,7 +662,7 @@ public class mainScript : MonoBehaviour
                 }
             }
         }
-        else if (text == "Settings")
+        else if (this.curScreen == "Settings")
         {
             // Settings are saved whenever this screen is left with back.
             this.saveSettings();
@@ -676,25 +675,25 @@ public class mainScript : MonoBehaviour
                 this.switchScreen("MainMenu");
             }
         }
-        else if (text == "InGame")
+        else if (this.curScreen == "InGame")
         {
             this.pauseGameFunction();
         }
-        else if (text == "Pause")
+        else if (this.curScreen == "Pause")
         {
             this.switchScreen("InGame");
             this.doThisAfterAnim("resumeGameFunction");
         }
-        else if (text == "MessageBox")
+        else if (this.curScreen == "MessageBox")
         {
             this.messageBoxOnCancel();
         }
-        else if (text == "Help")
+        else if (this.curScreen == "Help")
         {
             this.showHelpScreen = false;
             this.switchScreen("InGame");
         }
-        else if (text == "HighScores")
+        else if (this.curScreen == "HighScores")
         {
             this.switchScreen("MainMenu");
         }
@@ -1196,15 +1195,15 @@ public class mainScript : MonoBehaviour
     public virtual void setScoreTextsOnScorecard()
     {
         // A counter of its own, since callers loop on this.i. A frame not yet scored holds -1.
-        int num = 0;
-        while (num < 21)
+        int slot = 0;
+        while (slot < 21)
         {
-            this.scorecardScoreTexts[num].text = this.eachShotScoreString[this.scorecardCurrentPlayer][num];
-            if (num < 10)
+            this.scorecardScoreTexts[slot].text = this.eachShotScoreString[this.scorecardCurrentPlayer][slot];
+            if (slot < 10)
             {
-                this.scorecardTotalTexts[num].text = (this.runningTotalScoreArray[this.scorecardCurrentPlayer][num] == -1) ? string.Empty : (this.runningTotalScoreArray[this.scorecardCurrentPlayer][num] + string.Empty);
+                this.scorecardTotalTexts[slot].text = (this.runningTotalScoreArray[this.scorecardCurrentPlayer][slot] == -1) ? string.Empty : (this.runningTotalScoreArray[this.scorecardCurrentPlayer][slot] + string.Empty);
             }
-            num++;
+            slot++;
         }
     }
 
@@ -1657,7 +1656,7 @@ public class mainScript : MonoBehaviour
             this.nextFrameToCalculateShotNum[this.currentTurn] = this.throwNumber[this.currentTurn];
         }
         this.setScoreTextsOnScorecard();
-        int num = 0;
+        int playersDone = 0;
         this.i = 0;
         // A player is done once all ten frames hold a total. With the cheat flag, one scored frame
         // is enough.
@@ -1667,23 +1666,23 @@ public class mainScript : MonoBehaviour
             {
                 if (this.nextFrameToCalculate[this.i] > 0)
                 {
-                    num++;
+                    playersDone++;
                 }
             }
             else if (this.nextFrameToCalculate[this.i] > 9)
             {
-                num++;
+                playersDone++;
             }
             this.i++;
         }
-        if (num == mainScript.playerCount)
+        if (playersDone == mainScript.playerCount)
         {
             this.bGameComplete = true;
             if (mainScript.playerCount > 1)
             {
                 // Unused player slots keep the -1 set by resetScores. They never beat a real
                 // total, which is zero or more.
-                num = Mathf.Max(new int[]
+                int topScore = Mathf.Max(new int[]
                 {
                     this.runningTotalScoreArray[0][9], 
                     this.runningTotalScoreArray[1][9], 
@@ -1694,7 +1693,7 @@ public class mainScript : MonoBehaviour
                 while (this.i < mainScript.playerCount)
                 {
                     // On a tie, the loop keeps the highest player index that has the top score.
-                    if (this.runningTotalScoreArray[this.i][9] == num)
+                    if (this.runningTotalScoreArray[this.i][9] == topScore)
                     {
                         this.passNPlayWinner = this.i;
                     }
@@ -2032,13 +2031,13 @@ public class mainScript : MonoBehaviour
         this.switchScreen("Stats");
     }
 
-    public virtual void fallTriggerOnExit(int pinName)
+    public virtual void fallTriggerOnExit(int pinNumber)
     {
         // Each pin counts only once per rack, however often its trigger fires.
-        if (this.fallenArray[pinName] == 0)
+        if (this.fallenArray[pinNumber] == 0)
         {
-            this.uiPinsDisplayObjArray[pinName].SetActive(false);
-            this.fallenArray[pinName] = 1;
+            this.uiPinsDisplayObjArray[pinNumber].SetActive(false);
+            this.fallenArray[pinNumber] = 1;
             this.totalFallenPins++;
             if (this.totalFallenPins == 10 && mainScript.soundEnabled)
             {
@@ -2091,11 +2090,11 @@ public class mainScript : MonoBehaviour
         }
     }
 
-    public virtual void OnTriggerEnter(Collider collision)
+    public virtual void OnTriggerEnter(Collider other)
     {
         // The guard makes this run once per roll. resetBall waits 3.5 seconds so the pins can
         // settle before they are counted.
-        if (collision.GetComponent<Collider>().name == "endTrigger" && !this.ballReachedEnd)
+        if (other.name == "endTrigger" && !this.ballReachedEnd)
         {
             this.ballReachedEnd = true;
             this.showScorecard();
@@ -2104,7 +2103,7 @@ public class mainScript : MonoBehaviour
             Invoke("resetBall", 3.5f);
             Invoke("gutterballSoundInvoke", 0.7f);
         }
-        if (collision.GetComponent<Collider>().name == "gutterballTrigger")
+        if (other.name == "gutterballTrigger")
         {
             // This flag feeds both the gutterball term and the gutterball sound.
             this.enteredGutterballTrigger = true;
@@ -2307,12 +2306,12 @@ public class mainScript : MonoBehaviour
         string result;
         if (curTime > 0)
         {
-            int num = curTime / 3600;
-            int num2 = curTime / 60 % 60;
-            int num3 = curTime % 60;
+            int hours = curTime / 3600;
+            int minutes = curTime / 60 % 60;
+            int seconds = curTime % 60;
             // Zero parts are left out. For example, 3725 seconds gives "1h 2m 5s" and 60 gives "1m
             // ".
-            result = ((num <= 0) ? string.Empty : (num + "h ")) + ((num2 <= 0) ? string.Empty : (num2 + "m ")) + ((num3 <= 0) ? string.Empty : (num3 + "s"));
+            result = ((hours <= 0) ? string.Empty : (hours + "h ")) + ((minutes <= 0) ? string.Empty : (minutes + "m ")) + ((seconds <= 0) ? string.Empty : (seconds + "s"));
         }
         else
         {

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each of the game's jobs, played through the start.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, played through the start.</summary>
+public class GameTests
 {
     [Fact]
     public void StartShowsTheMainMenuWithWhatWasSaved()
