@@ -443,8 +443,8 @@ public class mainScript : MonoBehaviour
         }
         GameObject.Find("Canvas/HighScores/GameCenterBtn").SetActive(false);
         this.loadSavedData();
-        this.thisRigidbody = base.GetComponent<Rigidbody>();
-        this.thisTransform = base.transform;
+        this.thisRigidbody = this.GetComponent<Rigidbody>();
+        this.thisTransform = this.transform;
         this.cameraObj = GameObject.Find("camera");
         this.innerMeshObj = GameObject.Find("ball/ballMesh");
         this.innerMeshTransform = this.innerMeshObj.transform;
@@ -559,7 +559,7 @@ public class mainScript : MonoBehaviour
         this.innerMeshObj.GetComponent<Renderer>().material.mainTexture = this.ballsTextures[this.ballSelectionGroup[0]];
         this.ballSelectionParentObj.SetActive(false);
         this.musicAudioSource = GameObject.Find("music").GetComponent<AudioSource>();
-        this.thisAudioSource = base.GetComponent<AudioSource>();
+        this.thisAudioSource = this.GetComponent<AudioSource>();
         this.ballRollingAudioSource = GameObject.Find("ballRollingSoundObj").GetComponent<AudioSource>();
         GameObject.Find("Canvas/Settings/MusicSlider").GetComponent<Slider>().value = mainScript.musicVol;
         this.setMenuMusicVol(this.musicVolMultiplierMenu);
