@@ -924,8 +924,8 @@ public class mainScript : MonoBehaviour
         }
         if (!this.ballReachedEnd)
         {
-            // camTargetPosLimitX is 2, so the camera stays within x ±2. It
-            // recentres once the ball has reached the end.
+            // camTargetPosLimitX is 2, so the camera stays within x ±2. It recentres once the ball
+            // has reached the end.
             if (this.thisTransform.position.x <= -this.camTargetPosLimitX || this.thisTransform.position.x >= this.camTargetPosLimitX)
             {
                 if (this.thisTransform.position.x >= -this.camTargetPosLimitX)
