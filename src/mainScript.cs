@@ -784,9 +784,9 @@ public class mainScript : MonoBehaviour
             Vector2 anchoredPosition = this.scorecardParentRectTransform.anchoredPosition;
             anchoredPosition.y = this.scorecardTargetPosY - this.scorecardAnimValue * this.scorecardTargetPosY;
             this.scorecardParentRectTransform.anchoredPosition = anchoredPosition;
-            Vector3 eulerAngles2 = this.scorecardArrowTransform.eulerAngles;
-            eulerAngles2.z = (1f - this.scorecardAnimValue) * -180f;
-            this.scorecardArrowTransform.eulerAngles = eulerAngles2;
+            Vector3 arrowAngles = this.scorecardArrowTransform.eulerAngles;
+            arrowAngles.z = (1f - this.scorecardAnimValue) * -180f;
+            this.scorecardArrowTransform.eulerAngles = arrowAngles;
             // Counts the card as gone just short of 1, so it is switched off without waiting for
             // the damping to finish.
             if (this.scorecardAnimValue > 0.998f)
@@ -805,9 +805,9 @@ public class mainScript : MonoBehaviour
         if (mainScript.playerCount != 1)
         {
             this.curTurnAnimValue = Mathf.SmoothDamp(this.curTurnAnimValue, this.curTurnAnimTarget, ref this.curTurnAnimVel, 0.15f);
-            Vector2 anchoredPosition2 = this.curTurnDisplayRectTransform.anchoredPosition;
-            anchoredPosition2.x = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
-            this.curTurnDisplayRectTransform.anchoredPosition = anchoredPosition2;
+            Vector2 turnDisplayPosition = this.curTurnDisplayRectTransform.anchoredPosition;
+            turnDisplayPosition.x = this.curTurnDisplayTargetPosX - this.curTurnAnimValue * this.curTurnDisplayTargetPosX;
+            this.curTurnDisplayRectTransform.anchoredPosition = turnDisplayPosition;
         }
         if (this.curScreen == "Help")
         {
@@ -946,12 +946,12 @@ public class mainScript : MonoBehaviour
         {
             this.camTargetPosX = 0f;
         }
-        Vector3 position2 = this.cameraObj.transform.position;
-        position2.z = Mathf.SmoothDamp(this.cameraObj.transform.position.z, this.camTargetPosZ, ref this.camVelocityZ, 0.5f);
-        this.cameraObj.transform.position = position2;
-        position2 = this.cameraObj.transform.position;
-        position2.x = Mathf.SmoothDamp(this.cameraObj.transform.position.x, this.camTargetPosX, ref this.camVelocityX, 0.3f);
-        this.cameraObj.transform.position = position2;
+        Vector3 cameraPosition = this.cameraObj.transform.position;
+        cameraPosition.z = Mathf.SmoothDamp(this.cameraObj.transform.position.z, this.camTargetPosZ, ref this.camVelocityZ, 0.5f);
+        this.cameraObj.transform.position = cameraPosition;
+        cameraPosition = this.cameraObj.transform.position;
+        cameraPosition.x = Mathf.SmoothDamp(this.cameraObj.transform.position.x, this.camTargetPosX, ref this.camVelocityX, 0.3f);
+        this.cameraObj.transform.position = cameraPosition;
         if (Physics.Raycast(this.thisRigidbody.position, -this.thisTransform.up, out this.rayHit, 100f, this.layerMaskGround))
         {
             this.ballShadowObjTransform.position = this.rayHit.point;
